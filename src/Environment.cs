@@ -1,0 +1,9 @@
+//-------------------
+public enum Environment {
+    /// <summary>
+    /// Visual environments that levels can use in the game.
+    /// </summary>
+    Iceland,
+    Universe,
+    Heaven,
+}

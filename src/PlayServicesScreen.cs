@@ -1,0 +1,8 @@
+/// <summary>
+/// Which play services screen is requested, Nothing when none.
+/// </summary>
+public enum PlayServicesScreen {
+	Nothing,
+	Leaderboard,
+	Achievement
+}
