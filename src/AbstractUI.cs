@@ -147,8 +147,8 @@ public abstract class AbstractUI: Singleton<AbstractUI>
 
    private void OnGUI()
    {
-      // GameState.None screens draw in any state.
-      if (getState() == GameState.None || Singleton<StatesManager>.Instance.isState(getState()) == true) {
+      // GameState.NoMatter screens draw in any state.
+      if (getState() == GameState.NoMatter || Singleton<StatesManager>.Instance.isState(getState()) == true) {
          if (m_IsInvalidated == true) {
             refresh();
             m_IsInvalidated = false;

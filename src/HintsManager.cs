@@ -4,9 +4,9 @@ public sealed class HintsManager : Singleton<HintsManager>
 
 	public void showHint()
 	{
-		// Hints are shown only in the Education group; other groups return without recording
+		// Hints are shown only in the Training group; other groups return without recording
 		// anything.
-		if (Singleton<DataManager>.Instance.getLevelGroup().getName() != LevelGroupName.Education)
+		if (Singleton<DataManager>.Instance.getLevelGroup().getName() != LevelGroupName.Training)
 			return;
 		
 		showHint(Singleton<DataManager>.Instance.getLevelID());
@@ -16,7 +16,7 @@ public sealed class HintsManager : Singleton<HintsManager>
 
 	private void showHint(int levelID)
 	{
-		// The key is the group name plus "Hint" plus the level ID, for example "EducationHint3".
+		// The key is the group name plus "Hint" plus the level ID, for example "TrainingHint3".
 		showHint(Singleton<DataManager>.Instance.getLevelGroup().getName().ToString()+ "Hint" + levelID);
 	}
 

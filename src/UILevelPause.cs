@@ -78,8 +78,8 @@ public sealed class UILevelPause : AbstractUI
         {
             Singleton<StatesManager>.Instance.observe();
         }
-        // Help is offered only for levels in the Passby group.
-        if (Singleton<DataManager>.Instance.getLevelGroup().getName() == Name.Passby)
+        // Help is offered only for levels in the Training group.
+        if (Singleton<DataManager>.Instance.getLevelGroup().getName() == LevelGroupName.Training)
         {
             if (drawButton(m_RectangleHelp, m_ButtonHelp))
             {
