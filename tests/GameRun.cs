@@ -92,7 +92,7 @@ public sealed class GameRun
         run("click m_ButtonPlay", "click m_TextureLevels[" + (level - 1) + "]", "frames 1");
         if (Singleton<StatesManager>.Instance.isState(GameState.Dialog))
         {
-            run("click m_ButtonOK");
+            run("click m_ButtonOK", "frames 1");
         }
     }
 
