@@ -14,11 +14,6 @@ public sealed class EditorTests
         return Singleton<DataManager>.Instance.getObjectSelected();
     }
 
-    private static void near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + " but was " + actual);
-    }
-
     [Fact]
     public void editorPlacesSelectsDeletesSavesAndPlays()
     {
@@ -32,24 +27,24 @@ public sealed class EditorTests
         game.run("key Alpha3");
         GameObject block = selected();
         Assert.Equal("Block", block.tag);
-        near(Vector3.zero, block.transform.position);
+        GameRun.near(Vector3.zero, block.transform.position);
         game.run("key Delete");
         Assert.True(block == null);
 
         game.run("key RightArrow", "key PageUp", "key LeftShift+Alpha1", "key LeftArrow", "key K");
-        near(new Vector3(1, 1, 0), selected().transform.position);
+        GameRun.near(new Vector3(1, 1, 0), selected().transform.position);
         Assert.NotNull(selected().GetComponent<WhenBrokenBlockActivated>());
         Assert.Null(GameObject.FindGameObjectWithTag("Key"));
 
         game.run("click m_ButtonLoad", "frames 1");
         Assert.Equal(5, GameObject.FindGameObjectsWithTag("Block").Length);
-        near(new Vector3(0, 1, 0), GameObject.FindGameObjectWithTag("Cursor").transform.position);
+        GameRun.near(new Vector3(0, 1, 0), GameObject.FindGameObjectWithTag("Cursor").transform.position);
         game.run("key UpArrow", "key C");
         Assert.Equal("Coin", selected().tag);
-        near(new Vector3(0, 1, 1), selected().transform.position);
+        GameRun.near(new Vector3(0, 1, 1), selected().transform.position);
 
         game.run("click 400 300");
-        near(Vector3.zero, selected().transform.position);
+        GameRun.near(Vector3.zero, selected().transform.position);
         Assert.Equal("Block", selected().tag);
 
         game.run("touch 215 20 215 55", "click m_ButtonPlay", "frames 1");
@@ -88,7 +83,7 @@ public sealed class EditorTests
         expected.Sort();
 
         game.run("click m_ButtonLoad", "frames 1", "key RightArrow", "key UpArrow", "key UpArrow", "key UpArrow", "key UpArrow", "key K");
-        near(Vector3.right, selected().transform.up);
+        GameRun.near(Vector3.right, selected().transform.up);
         game.run("click m_ButtonSave");
 
         Location saved = Singleton<ImportManager>.Instance.import("Training3");

@@ -107,6 +107,16 @@ public sealed class GameRun
         }
     }
 
+    public static bool isState(GameState state)
+    {
+        return Singleton<StatesManager>.Instance.isState(state);
+    }
+
+    public static void near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + " but was " + actual);
+    }
+
     public Player player { get { return Singleton<DataManager>.Instance.getPlayer(); } }
 
     public Vector3 position { get { return player.transform.position; } }

@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public sealed class MenuTests
 {
-    private static bool isState(GameState state)
-    {
-        return Singleton<StatesManager>.Instance.isState(state);
-    }
-
     [Fact]
     public void groupMenuBrowsesGroupsAndShowsTheStarsALockedOneNeeds()
     {
@@ -76,13 +71,13 @@ public sealed class MenuTests
         Assert.Contains("PlayGameServices.showLeaderboard: LEADERBOARD_ID_PLACEHOLDER AllTime", game.log);
 
         game.run("frames 90");
-        Assert.True(isState(GameState.Toast));
+        Assert.True(GameRun.isState(GameState.Toast));
         game.run("frames 15");
-        Assert.True(isState(GameState.MenuGroups));
+        Assert.True(GameRun.isState(GameState.MenuGroups));
 
         game.run("click m_ButtonAchievements");
         Assert.Contains("PlayGameServices.showAchievements", game.log);
-        Assert.True(isState(GameState.Toast));
+        Assert.True(GameRun.isState(GameState.Toast));
     }
 
     [Fact]
@@ -93,7 +88,7 @@ public sealed class MenuTests
         Assert.Contains("Are you sure you want to quit?", game.screen());
 
         game.run("click m_ButtonCancel");
-        Assert.True(isState(GameState.MenuGroups));
+        Assert.True(GameRun.isState(GameState.MenuGroups));
         Assert.False(PlayerLoop.isQuit);
 
         game.run("key Escape", "click m_ButtonOK");
@@ -110,7 +105,7 @@ public sealed class MenuTests
         Assert.Equal(2, game.screen().Count(name => name == "m_TextureStar"));
 
         game.run("click m_BackButton");
-        Assert.True(isState(GameState.MenuGroups));
+        Assert.True(GameRun.isState(GameState.MenuGroups));
 
         game.run("click m_ButtonPlay", "click m_TextureLevels[1]");
         Assert.Contains("Loading...", game.screen());

@@ -8,26 +8,16 @@ using Xunit;
 /// </summary>
 public sealed class PlayTests
 {
-    private static bool isState(GameState state)
-    {
-        return Singleton<StatesManager>.Instance.isState(state);
-    }
-
-    private static void near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + " but was " + actual);
-    }
-
     [Fact]
     public void aLevelIsBuiltFromItsFileWithItsHintOnceAndTheHud()
     {
         GameRun game = new GameRun("level#Training2 unlocked");
         game.run("click m_ButtonPlay", "click m_TextureLevels[1]", "frames 1");
-        Assert.True(isState(GameState.Dialog));
+        Assert.True(GameRun.isState(GameState.Dialog));
         Assert.Contains(game.screen(), name => name.StartsWith("Coins give stars"));
         Assert.Equal(9, GameObject.FindGameObjectsWithTag("Block").Length);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Portal").Length);
-        near(new Vector3(0, 0.75f, 0), game.position);
+        GameRun.near(new Vector3(0, 0.75f, 0), game.position);
 
         game.run("click m_ButtonOK", "frames 1");
         Assert.Contains("0/1 m_IconKeys", game.screen());
@@ -35,7 +25,7 @@ public sealed class PlayTests
         Assert.Contains("0 m_IconCoins", game.screen());
 
         game.run("key Escape", "click m_ButtonRestart", "frames 1");
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
     }
 
     [Fact]
@@ -44,23 +34,23 @@ public sealed class PlayTests
         GameRun game = new GameRun();
         game.playTraining(1);
         game.forward();
-        near(new Vector3(0, 0.75f, 1), game.position);
+        GameRun.near(new Vector3(0, 0.75f, 1), game.position);
         Assert.Equal(PlayerState.Rest, game.player.getState());
         Transform shadow = GameObject.FindGameObjectWithTag("Shadow").transform;
         Assert.True(shadow.gameObject.renderer.enabled);
-        near(new Vector3(0, 0.51f, 1), shadow.position);
-        near(game.position + new Vector3(0, 1.5f, -3), Camera.main.transform.position);
+        GameRun.near(new Vector3(0, 0.51f, 1), shadow.position);
+        GameRun.near(game.position + new Vector3(0, 1.5f, -3), Camera.main.transform.position);
 
         game.run("key LeftArrow", "frames 30");
-        near(Vector3.left, game.player.transform.forward);
-        near(game.position + new Vector3(3, 1.5f, 0), Camera.main.transform.position);
+        GameRun.near(Vector3.left, game.player.transform.forward);
+        GameRun.near(game.position + new Vector3(3, 1.5f, 0), Camera.main.transform.position);
         game.run("key RightArrow", "frames 30");
-        near(Vector3.forward, game.player.transform.forward);
+        GameRun.near(Vector3.forward, game.player.transform.forward);
 
         game.run("key Space", "frames 5");
         Assert.True(game.player.isFalling());
         game.run("frames 40");
-        near(new Vector3(0, 0.75f, 3), game.position);
+        GameRun.near(new Vector3(0, 0.75f, 3), game.position);
         Assert.Equal(PlayerState.Rest, game.player.getState());
         Assert.Contains("AudioSource.PlayClipAtPoint: m_Landed", game.log);
         Assert.NotNull(GameObject.FindGameObjectWithTag("FXLanding"));
@@ -73,14 +63,14 @@ public sealed class PlayTests
         game.playTraining(3);
         game.forward(3);
         game.run("key UpArrow", "frames 30");
-        near(new Vector3(0, 1, 3.25f), game.position);
-        near(Vector3.back, game.player.transform.up);
-        near(new Vector3(0, 0, 9), Physics.gravity);
+        GameRun.near(new Vector3(0, 1, 3.25f), game.position);
+        GameRun.near(Vector3.back, game.player.transform.up);
+        GameRun.near(new Vector3(0, 0, 9), Physics.gravity);
 
         game.run("key UpArrow", "frames 30");
-        near(new Vector3(0, 1.75f, 4), game.position);
-        near(Vector3.up, game.player.transform.up);
-        near(new Vector3(0, -9, 0), Physics.gravity);
+        GameRun.near(new Vector3(0, 1.75f, 4), game.position);
+        GameRun.near(Vector3.up, game.player.transform.up);
+        GameRun.near(new Vector3(0, -9, 0), Physics.gravity);
         Assert.Equal(1, Singleton<AchievementsManager>.Instance.getValue(AchievementName.GravityLord));
     }
 
@@ -99,12 +89,12 @@ public sealed class PlayTests
 
         game.forward();
         game.run("frames 5");
-        near(new Vector3(5, 0.75f, 0), game.position);
+        GameRun.near(new Vector3(5, 0.75f, 0), game.position);
         Assert.Equal(PlayerState.Rest, game.player.getState());
 
         game.forward();
         game.run("frames 40");
-        near(new Vector3(5, 0.75f, 4), game.position);
+        GameRun.near(new Vector3(5, 0.75f, 4), game.position);
 
         Assert.False(GameObject.FindGameObjectWithTag("FinishRays").renderer.enabled);
         game.forward();
@@ -122,7 +112,7 @@ public sealed class PlayTests
         game.forward();
         Assert.False(Singleton<DataManager>.Instance.getLocation().hasBlock(new Vector3(0, 0, 1)));
         Assert.Equal(8, GameObject.FindGameObjectsWithTag("Block").Length);
-        near(new Vector3(0, 0, 1), GameObject.FindGameObjectWithTag("FXExplode").transform.position);
+        GameRun.near(new Vector3(0, 0, 1), GameObject.FindGameObjectWithTag("FXExplode").transform.position);
     }
 
     [Fact]
@@ -131,9 +121,9 @@ public sealed class PlayTests
         GameRun game = new GameRun();
         game.playTraining(1);
         game.forward(3);
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
         game.forward();
-        Assert.True(isState(GameState.Completed));
+        Assert.True(GameRun.isState(GameState.Completed));
         Assert.Contains("Level completed", game.screen());
         Assert.Contains("100%", game.screen());
         Assert.Equal(3, game.screen().FindAll(name => name == "m_TextureStar").Count);
@@ -154,7 +144,7 @@ public sealed class PlayTests
         File.WriteAllText(level, File.ReadAllText(level).Replace("\"objects\": [", "\"objects\": [{\"position\": [3, 1, 0], \"normal\": [0, 1, 0], \"type\": \"Coin\"},"));
         game.playTraining(1);
         game.forward(4);
-        Assert.True(isState(GameState.Completed));
+        Assert.True(GameRun.isState(GameState.Completed));
         Assert.Contains("0%", game.screen());
         Assert.Single(game.screen().FindAll(name => name == "m_TextureStar"));
         Assert.Equal(3, Singleton<PreferencesManager>.Instance.getLevelScore(LevelGroupName.Training, 1));
@@ -173,12 +163,12 @@ public sealed class PlayTests
         File.Copy(levels + "Training1.txt", levels + "Iceland1.txt");
         game.playTraining(9);
         game.forward(4);
-        Assert.True(isState(GameState.Completed));
+        Assert.True(GameRun.isState(GameState.Completed));
         Assert.True(Singleton<PreferencesManager>.Instance.isGroupUnlocked(LevelGroupName.Iceland));
 
         game.run("click m_ButtonNext", "frames 1");
         Assert.Equal("Iceland1", Singleton<DataManager>.Instance.getLevelName());
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
         Assert.False(Singleton<PreferencesManager>.Instance.isHintWasShown(1));
         game.run("key Escape", "frames 1");
         Assert.DoesNotContain("m_ButtonHelp", game.screen());
@@ -190,7 +180,7 @@ public sealed class PlayTests
         GameRun game = new GameRun("level#Training2 unlocked", "hintLevel#2 1");
         game.playTraining(2);
         game.run("frames 3000");
-        Assert.True(isState(GameState.Failed));
+        Assert.True(GameRun.isState(GameState.Failed));
         Assert.Contains("Level failed", game.screen());
         Assert.Contains("Time out", game.screen());
 
@@ -198,10 +188,10 @@ public sealed class PlayTests
         trap.playTraining(3);
         trap.run("key RightArrow", "frames 30");
         trap.forward();
-        Assert.True(isState(GameState.Failed));
+        Assert.True(GameRun.isState(GameState.Failed));
         Assert.Contains("Spikes", trap.screen());
         trap.run("click m_ButtonRestart", "frames 1");
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
         trap.run("key Escape", "click m_ButtonReturn", "frames 1");
         Assert.Equal("Menu", PlayerLoop.sceneName);
     }
@@ -212,20 +202,20 @@ public sealed class PlayTests
         GameRun game = new GameRun();
         game.playTraining(1);
         game.run("click m_ButtonPause");
-        Assert.True(isState(GameState.Paused));
+        Assert.True(GameRun.isState(GameState.Paused));
         Assert.Contains("AudioSource.Pause: MainTheme", game.log);
         game.forward();
-        near(new Vector3(0, 0.75f, 0), game.position);
+        GameRun.near(new Vector3(0, 0.75f, 0), game.position);
 
         game.run("click m_ButtonHelp", "frames 1");
         Assert.Contains(game.screen(), name => name.StartsWith("Roll forward"));
         game.run("click m_ButtonOK");
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
 
         game.run("key Escape", "click m_ButtonPlay");
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
         game.forward();
-        near(new Vector3(0, 0.75f, 1), game.position);
+        GameRun.near(new Vector3(0, 0.75f, 1), game.position);
     }
 
     [Fact]
@@ -234,21 +224,21 @@ public sealed class PlayTests
         GameRun game = new GameRun();
         game.playTraining(1);
         game.run("key Escape", "click m_ButtonObserv");
-        Assert.True(isState(GameState.Observing));
+        Assert.True(GameRun.isState(GameState.Observing));
         Camera observer = Singleton<CameraManager>.Instance.getObserver();
         Assert.True(observer.enabled);
         Vector3 root = GameObject.FindGameObjectWithTag("Root").transform.position;
 
         game.run("touch 400 300 450 300");
-        near(root + Quaternion.Euler(0, 10, 0) * new Vector3(0, 0, -20), observer.transform.position);
+        GameRun.near(root + Quaternion.Euler(0, 10, 0) * new Vector3(0, 0, -20), observer.transform.position);
 
         game.run("pinch 100 200");
-        near(root + Quaternion.Euler(0, 10, 0) * new Vector3(0, 0, -10), observer.transform.position);
+        GameRun.near(root + Quaternion.Euler(0, 10, 0) * new Vector3(0, 0, -10), observer.transform.position);
         game.run("pinch 10 400");
         Assert.Equal(3, Vector3.Distance(root, observer.transform.position), 3);
 
         game.run("click m_ButtonBack");
-        Assert.True(isState(GameState.Playing));
+        Assert.True(GameRun.isState(GameState.Playing));
         Assert.False(observer.enabled);
     }
 

@@ -48,20 +48,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return 0.02f; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float time { get; private set; }
-        public static int frameCount { get; private set; }
-
-        internal static void reset()
-        {
-            time = 0;
-            frameCount = 0;
-        }
-
-        internal static void endFrame()
-        {
-            time += deltaTime;
-            frameCount++;
-        }
     }
 
     public static class Screen

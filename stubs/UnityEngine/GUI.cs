@@ -234,11 +234,6 @@ namespace UnityEngine
             record("Label", content.image != null ? content.text + " " + content.image.name : content.text, position);
         }
 
-        public static void Box(Rect position, string text)
-        {
-            record("Box", text, position);
-        }
-
         public static void Box(Rect position, string text, GUIStyle style)
         {
             record("Box", text, position);

@@ -115,10 +115,6 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         private readonly Transform m_Transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>
         /// Joins the scene, unless the scene stand-in is building a prefab.
         /// </summary>
@@ -130,8 +126,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
-        public bool activeInHierarchy { get { return !m_IsDestroyed; } }
 
         #region Unity 4 shortcuts
 
@@ -293,10 +287,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.transform; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public Renderer renderer { get { return m_GameObject.renderer; } }
         public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
-        public Camera camera { get { return m_GameObject.camera; } }
 
         public T GetComponent<T>() where T : class
         {
@@ -311,16 +302,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() where T : class
         {
             return m_GameObject.GetComponents<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return m_GameObject.CompareTag(tag);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
         }
 
         internal virtual Component cloneFor(GameObject owner)
@@ -419,8 +400,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return m_Children.Count; } }
-
         #endregion
 
         #region pose
@@ -453,12 +432,6 @@ namespace UnityEngine
         {
             get { return m_LocalRotation.eulerAngles; }
             set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
