@@ -142,7 +142,10 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity;
-        private static Dictionary<Tuple<Collider, Collider>, bool> s_Overlaps = new Dictionary<Tuple<Collider, Collider>, bool>();
+        /// <summary>
+        /// The overlapping pairs of the last step, each in the scene's order.
+        /// </summary>
+        private static HashSet<Tuple<Collider, Collider>> s_Overlaps = new HashSet<Tuple<Collider, Collider>>();
 
         internal static void reset()
         {
@@ -223,29 +226,29 @@ namespace UnityEngine
                 }
             }
             List<Collider> all = colliders();
-            Dictionary<Tuple<Collider, Collider>, bool> overlaps = new Dictionary<Tuple<Collider, Collider>, bool>();
+            HashSet<Tuple<Collider, Collider>> overlaps = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     if (isTriggerPair(all[i], all[j]) && overlap(all[i], all[j]))
                     {
-                        overlaps[Tuple.Create(all[i], all[j])] = true;
+                        overlaps.Add(Tuple.Create(all[i], all[j]));
                     }
                 }
             }
-            Dictionary<Tuple<Collider, Collider>, bool> previous = s_Overlaps;
+            HashSet<Tuple<Collider, Collider>> previous = s_Overlaps;
             s_Overlaps = overlaps;
-            foreach (Tuple<Collider, Collider> pair in overlaps.Keys)
+            foreach (Tuple<Collider, Collider> pair in overlaps)
             {
-                if (!previous.ContainsKey(pair) && !previous.ContainsKey(Tuple.Create(pair.Item2, pair.Item1)))
+                if (!previous.Contains(pair))
                 {
                     send("OnTriggerEnter", pair);
                 }
             }
-            foreach (Tuple<Collider, Collider> pair in previous.Keys)
+            foreach (Tuple<Collider, Collider> pair in previous)
             {
-                if (!overlaps.ContainsKey(pair) && !overlaps.ContainsKey(Tuple.Create(pair.Item2, pair.Item1)) && pair.Item1 != null && pair.Item2 != null)
+                if (!overlaps.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
                 {
                     send("OnTriggerExit", pair);
                 }
