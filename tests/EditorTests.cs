@@ -35,6 +35,9 @@ public sealed class EditorTests
         GameRun.near(new Vector3(1, 1, 0), selected().transform.position);
         Assert.NotNull(selected().GetComponent<WhenBrokenBlockActivated>());
         Assert.Null(GameObject.FindGameObjectWithTag("Key"));
+        game.run("click m_ButtonNew", "frames 1");
+        Assert.True(selected() == null);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Block"));
 
         game.run("click m_ButtonLoad", "frames 1");
         Assert.Equal(5, GameObject.FindGameObjectsWithTag("Block").Length);
