@@ -7,9 +7,6 @@ using UnityEngine;
 /// </summary>
 public enum GPGLeaderboardTimeScope
 {
-    Unknown,
-    Today,
-    ThisWeek,
     AllTime
 }
 

@@ -32,7 +32,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Runs one command and lets the frames it needs pass; returns what `screen` prints.
+    /// Runs one command and lets the frames it needs pass; returns what `screen` prints. A command
+    /// whose words can't be read prints a line and does nothing.
     /// </summary>
     public static string execute(string line)
     {
@@ -41,32 +42,39 @@ public static class Program
         {
             return "";
         }
-        switch (words[0])
+        try
         {
-            case "frames":
-                frames(int.Parse(words[1]));
-                break;
-            case "key":
-                key(words);
-                break;
-            case "click":
-                click(words);
-                break;
-            case "touch":
-                touch(words);
-                break;
-            case "pinch":
-                pinch(number(words[1]), number(words[2]));
-                break;
-            case "screen":
-                return screen();
-            case "quit":
-                Application.Quit();
-                frames(1);
-                break;
-            default:
-                PlayerLoop.write("Unknown command: " + line);
-                break;
+            switch (words[0])
+            {
+                case "frames":
+                    frames(int.Parse(words[1]));
+                    break;
+                case "key":
+                    key(words);
+                    break;
+                case "click":
+                    click(words);
+                    break;
+                case "touch":
+                    touch(words);
+                    break;
+                case "pinch":
+                    pinch(number(words[1]), number(words[2]));
+                    break;
+                case "screen":
+                    return screen();
+                case "quit":
+                    Application.Quit();
+                    frames(1);
+                    break;
+                default:
+                    PlayerLoop.write("Unknown command: " + line);
+                    break;
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException)
+        {
+            PlayerLoop.write("Can't read command: " + line);
         }
         return "";
     }
@@ -87,13 +95,19 @@ public static class Program
     /// </summary>
     private static void key(string[] words)
     {
+        int count = words.Length > 2 ? int.Parse(words[2]) : 1;
         List<KeyCode> keys = new List<KeyCode>();
         foreach (string name in words[1].Split('+'))
         {
-            keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
+            string known = Array.Find(Enum.GetNames(typeof(KeyCode)), each => each.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (known == null)
+            {
+                throw new ArgumentException("No key named " + name);
+            }
+            keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), known));
         }
         Input.s_Keys = new HashSet<KeyCode>(keys);
-        frames(words.Length > 2 ? int.Parse(words[2]) : 1);
+        frames(count);
         for (int i = keys.Count - 1; i >= 0; i--)
         {
             Input.s_Keys.Remove(keys[i]);
@@ -103,7 +117,7 @@ public static class Program
 
     /// <summary>
     /// Presses the mouse for a frame and releases it the next, at a point or at the centre of the
-    /// control last drawn with that text or name.
+    /// control last drawn with that text or name; one more frame shows what the click did.
     /// </summary>
     private static void click(string[] words)
     {
@@ -128,11 +142,12 @@ public static class Program
         Input.s_IsMouseHeld = true;
         frames(1);
         Input.s_IsMouseHeld = false;
-        frames(1);
+        frames(2);
     }
 
     /// <summary>
-    /// One finger down at the first point, moved to the second if given, then lifted.
+    /// One finger down at the first point, moved to the second if given, then lifted; one more
+    /// frame shows what it did.
     /// </summary>
     private static void touch(string[] words)
     {
@@ -145,10 +160,12 @@ public static class Program
         }
         fingers(TouchPhase.Ended, last);
         Input.s_Touches = new Touch[0];
+        frames(1);
     }
 
     /// <summary>
-    /// Two fingers about the screen's centre, from one distance apart to the other, then lifted.
+    /// Two fingers about the screen's centre, from one distance apart to the other, then lifted;
+    /// one more frame shows what they did.
     /// </summary>
     private static void pinch(float from, float to)
     {
@@ -157,6 +174,7 @@ public static class Program
         fingers(TouchPhase.Moved, centre - new Vector2(to / 2, 0), centre + new Vector2(to / 2, 0));
         fingers(TouchPhase.Ended, centre - new Vector2(to / 2, 0), centre + new Vector2(to / 2, 0));
         Input.s_Touches = new Touch[0];
+        frames(1);
     }
 
     /// <summary>

@@ -252,7 +252,7 @@ namespace SimpleJSON
     }
 
     /// <summary>
-    /// A JSON array; null elements are allowed and written as JSON null.
+    /// A JSON array; null elements are allowed and left out of the written text.
     /// </summary>
     public class JSONArray : JSONNode
     {
@@ -282,7 +282,10 @@ namespace SimpleJSON
             writer.WriteStartArray();
             foreach (JSONNode item in m_Items)
             {
-                Write(writer, item);
+                if (item != null)
+                {
+                    Write(writer, item);
+                }
             }
             writer.WriteEndArray();
         }

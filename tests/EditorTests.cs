@@ -60,6 +60,15 @@ public sealed class EditorTests
         Assert.Equal("Menu", PlayerLoop.sceneName);
     }
 
+    [Fact]
+    public void aLevelBuiltFromNewSavesWithoutItsMissingStartAndLoadsAgain()
+    {
+        GameRun game = new GameRun();
+        game.run("click Editor", "frames 1", "click m_ButtonNew", "key Alpha2", "click m_ButtonSave", "click m_ButtonLoad");
+        Assert.DoesNotContain("null", File.ReadAllText(Path.Combine(game.m_Folder, "Assets/Resources/levels/Training1.txt")));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Block"));
+    }
+
     /// <summary>
     /// A level as text: blocks, objects with their normals, start, finish, keys and time.
     /// </summary>
@@ -95,7 +104,7 @@ public sealed class EditorTests
     }
 
     [Fact]
-    public void importRefusesMissingOrBrokenLevelsWithTheirError()
+    public void importReadsEveryLevelTheMenusOfferAndRefusesMissingOrBrokenOnes()
     {
         GameRun game = new GameRun();
         game.run("click Editor", "frames 1");
@@ -116,5 +125,16 @@ public sealed class EditorTests
             "Error: Level Missing doesn't exists", "Error: Can't parse level file Text", "Error: 'Location' tag missing",
             "Error: Can't parse gravity value", "Error: Can't parse level objects"
         }, game.log.Where(line => line.StartsWith("Error:")));
+
+        foreach (LevelGroup group in Definitions.c_Groups)
+        {
+            Singleton<PreferencesManager>.Instance.setGroupSelected(group.getName());
+            for (int level = 1; level <= 9; level++)
+            {
+                Singleton<PreferencesManager>.Instance.setLevelSelected(level);
+                Location location = import.import(Singleton<DataManager>.Instance.getLevelName());
+                Assert.True(location != null && location.getStart() != null && location.getFinish() != null, Singleton<DataManager>.Instance.getLevelName());
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -15,13 +16,14 @@ public sealed class MenuTests
         Assert.DoesNotContain("m_ButtonPrevious", game.screen());
         Assert.Contains("0 m_TextureStar", game.screen());
 
-        game.run("click m_ButtonNext", "frames 1");
+        game.run("click m_ButtonNext");
         Assert.Contains("Iceland", game.screen());
         Assert.Contains("m_TextureGroupLocked", game.screen());
+        Assert.Contains("m_ButtonPrevious", game.screen());
         Assert.Contains(Definitions.c_GroupStarsRequired.ToString(), game.screen());
         Assert.DoesNotContain("m_ButtonPlay", game.screen());
 
-        game.run("click m_ButtonPrevious", "frames 1");
+        game.run("click m_ButtonPrevious");
         Assert.Contains("Training", game.screen());
         Assert.Contains("m_ButtonPlay", game.screen());
     }
@@ -108,7 +110,7 @@ public sealed class MenuTests
         Assert.True(GameRun.isState(GameState.MenuGroups));
 
         game.run("click m_ButtonPlay", "click m_TextureLevels[1]");
-        Assert.Contains("Loading...", game.screen());
+        Assert.Contains("Game state changed to: Loading", game.log);
         Assert.Equal("Game", PlayerLoop.sceneName);
         Assert.Equal("Training2", Singleton<DataManager>.Instance.getLevelName());
     }
@@ -148,5 +150,21 @@ public sealed class MenuTests
         Assert.Contains("Warning: English language is not supported. Using English.", bare.log);
         bare.playTraining(1);
         Assert.True(Singleton<StatesManager>.Instance.isPlaying());
+
+        CultureInfo culture = CultureInfo.CurrentUICulture;
+        try
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+            GameRun german = new GameRun();
+            Assert.Contains("Translations loaded for English language", german.log);
+            File.WriteAllText(Path.Combine(german.m_Folder, "Assets/Resources/translations/German.xml"), "<?xml version=\"1.0\"?><resources><section><string name=\"Pause\">Pausiert</string></section></resources>");
+            german.restart();
+            Assert.Contains("Translations loaded for German language", german.log);
+            Assert.Equal("Pausiert", Singleton<TranslationsManager>.Instance.translate("Pause"));
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+        }
     }
 }

@@ -158,11 +158,8 @@ public sealed class PlayTests
     public void winningTheLastLevelOfAGroupUnlocksTheNextGroupWithNoHint()
     {
         GameRun game = new GameRun("level#Training9 unlocked", "selectedLevel 9");
-        string levels = Path.Combine(game.m_Folder, "Assets/Resources/levels/");
-        File.Copy(levels + "Training1.txt", levels + "Training9.txt");
-        File.Copy(levels + "Training1.txt", levels + "Iceland1.txt");
         game.playTraining(9);
-        game.forward(4);
+        game.forward(5);
         Assert.True(GameRun.isState(GameState.Completed));
         Assert.True(Singleton<PreferencesManager>.Instance.isGroupUnlocked(LevelGroupName.Iceland));
 

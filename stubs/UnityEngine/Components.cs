@@ -4,8 +4,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        private const float c_FieldOfView = 60;
-
         /// <summary>
         /// The first enabled camera tagged MainCamera.
         /// </summary>

@@ -3,22 +3,35 @@
 // types, whose art is blank: a texture, clip or font is only its name.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        English,
-        French,
-        German,
-        Russian,
-        Spanish
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch,
+        English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic,
+        Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese,
+        Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
+        Ukrainian, Vietnamese, Unknown
     }
 
     public static class Application
     {
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        /// <summary>
+        /// The machine's UI language: the English name of its neutral culture, such as German for
+        /// de_DE; Unknown where no value has that name.
+        /// </summary>
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                string name = CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
+                SystemLanguage language;
+                return Enum.TryParse(name, out language) ? language : SystemLanguage.Unknown;
+            }
+        }
 
         /// <summary>
         /// Scene names match ignoring case; the load happens at the end of the frame.

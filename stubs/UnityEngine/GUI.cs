@@ -14,7 +14,6 @@ namespace UnityEngine
 
     public enum ImagePosition
     {
-        ImageLeft,
         ImageAbove,
         ImageOnly,
         TextOnly
@@ -85,7 +84,6 @@ namespace UnityEngine
 
     public class GUIStyle
     {
-        public string name = "";
         public TextAnchor alignment;
         public ImagePosition imagePosition;
         public int fontSize;
@@ -104,9 +102,7 @@ namespace UnityEngine
         /// </summary>
         public static implicit operator GUIStyle(string name)
         {
-            GUIStyle style = new GUIStyle();
-            style.name = name;
-            return style;
+            return new GUIStyle();
         }
     }
 

@@ -6,20 +6,17 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Delete, BackQuote, Menu, KeypadEnter,
-        UpArrow, DownArrow, RightArrow, LeftArrow, PageUp, PageDown, Home, End,
-        LeftShift, RightShift, LeftControl, RightControl,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        Tab, Return, Escape, Space, Delete, BackQuote, Menu, KeypadEnter,
+        UpArrow, DownArrow, RightArrow, LeftArrow, PageUp, PageDown, LeftShift, RightShift,
+        Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        B, C, E, F, K, P, S, T, X
     }
 
     public enum TouchPhase
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch

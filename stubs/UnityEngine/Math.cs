@@ -29,7 +29,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
     }
 
     public struct Vector3
@@ -351,19 +350,13 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Its channels are not kept: nothing is drawn.
+    /// </summary>
     public struct Color
     {
-        public float r;
-        public float g;
-        public float b;
-        public float a;
-
         public Color(float r, float g, float b, float a)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
         }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }

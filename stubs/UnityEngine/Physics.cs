@@ -8,14 +8,12 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
         Impulse
     }
 
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
         public Collider collider;
 
         public Transform transform { get { return collider.transform; } }
@@ -27,17 +25,16 @@ namespace UnityEngine
         public Vector3 velocity;
 
         /// <summary>
-        /// The mass is 1: an impulse adds to the velocity, a force adds over one step.
+        /// The mass is 1: an impulse adds to the velocity.
         /// </summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
+            velocity += force;
         }
     }
 
     public abstract class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
 
         internal abstract Vector3 min { get; }
@@ -169,7 +166,6 @@ namespace UnityEngine
                 {
                     RaycastHit hit = new RaycastHit();
                     hit.distance = distance.Value;
-                    hit.point = origin + unit * distance.Value;
                     hit.collider = collider;
                     hits.Add(hit);
                 }
@@ -199,13 +195,7 @@ namespace UnityEngine
             List<Collider> found = new List<Collider>();
             foreach (GameObject go in PlayerLoop.sceneObjects())
             {
-                foreach (Collider collider in go.GetComponents<Collider>())
-                {
-                    if (collider.enabled)
-                    {
-                        found.Add(collider);
-                    }
-                }
+                found.AddRange(go.GetComponents<Collider>());
             }
             return found;
         }
