@@ -137,9 +137,10 @@ public abstract class AbstractUI: Singleton<AbstractUI>
       return Definitions.isDebug() && Input.GetKeyDown(KeyCode.Tab);
    }
 
-   private void FixedUpdate()
+   protected void Update()
    {
-      // Keys are read only while this screen's state is active, so other screens ignore them.
+      // Keys are read once a frame, and only while this screen's state is active, so other screens
+      // ignore them.
       if (Singleton<StatesManager>.Instance.isState(getState()) == true) {
          processCommonInput();
       }

@@ -78,10 +78,9 @@ public sealed class ExportManager : Singleton<ExportManager>
 		exportObjects(objects, GameObject.FindGameObjectsWithTag(Tags.Coin.ToString()));
 		exportObjects(objects, GameObject.FindGameObjectsWithTag(Tags.Spikes.ToString()));
 		exportObjects(objects, GameObject.FindGameObjectsWithTag(Tags.ShortCircuit.ToString()));
-		// Player and finish are single objects; if either is missing, exportObject returns null
-		// and a null entry is added to the array.
-		objects.Add(exportObject(GameObject.FindGameObjectWithTag(Tags.Player.ToString())));
-		objects.Add(exportObject(GameObject.FindGameObjectWithTag(Tags.Finish.ToString())));
+		// Player and finish are single objects; a missing one is left out like any other.
+		exportObjects(objects, new GameObject[] { GameObject.FindGameObjectWithTag(Tags.Player.ToString()) });
+		exportObjects(objects, new GameObject[] { GameObject.FindGameObjectWithTag(Tags.Finish.ToString()) });
 		exportObjects(objects, GameObject.FindGameObjectsWithTag(Tags.Booster.ToString()));
 		exportObjects(objects, GameObject.FindGameObjectsWithTag(Tags.Portal.ToString()));
 		return objects;
@@ -91,7 +90,9 @@ public sealed class ExportManager : Singleton<ExportManager>
 	{
 		foreach (GameObject sceneObject in objects2Export)
 		{
-			objects.Add(exportObject(sceneObject));
+			JSONClass obj = exportObject(sceneObject);
+			if (obj != null)
+				objects.Add(obj);
 		}
 	}
 

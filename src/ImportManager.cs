@@ -132,9 +132,9 @@ public sealed class ImportManager : Singleton<ImportManager>
 			return false;
 		}
 
-		// Enum.Parse throws on an unknown name instead of returning null, so the null check below
-		// does not catch bad type strings.
-		Tags? objectType = Enum.Parse(typeof(Tags), (string)block["type"], true) as Tags?;
+		// An unknown name reads as null, which the check below refuses.
+		Tags parsedType;
+		Tags? objectType = Enum.TryParse((string)block["type"], true, out parsedType) ? parsedType : (Tags?)null;
 		if (objectType == null)
 		{
 			Console.error("Can't parse object's tag");

@@ -35,10 +35,10 @@ public sealed class ObserveCamera : MonoBehaviour
         this.m_DistanceVector = new Vector3(0.0f, 0.0f, -c_Distance);
 
         Vector2 angles = transform.localEulerAngles;
-        this.m_X = angles.x;
-        this.m_Y = angles.y;
+        this.m_X = angles.y;
+        this.m_Y = angles.x;
 
-        this.Rotate(m_X, m_Y);
+        this.refresh();
     }
 
     #endregion

@@ -3,12 +3,12 @@ using UnityEngine;
 public class Sun: MonoBehaviour
 {
    /// <summary>
-   /// Keeps the light turned with whichever camera is rendering.
+   /// Keeps the light turned with the main camera.
    /// </summary>
    private void FixedUpdate()
    {
-      if (Camera.current != null) {
-         base.gameObject.transform.rotation = Camera.current.transform.rotation;
+      if (Camera.main != null) {
+         base.gameObject.transform.rotation = Camera.main.transform.rotation;
       }
    }
 }

@@ -87,7 +87,9 @@ public sealed class TranslationsManager : Singleton<TranslationsManager>
     private void loadTranslations(XmlNode node)
     {
         // Each entry needs a name attribute; Add throws on a repeated name within one file.
-        string name = node.Attributes.GetNamedItem("name").Value;
+        // A comment has no attributes, and an entry may lack the name; either is skipped.
+        XmlNode nameAttribute = node.Attributes == null ? null : node.Attributes.GetNamedItem("name");
+        string name = nameAttribute == null ? null : nameAttribute.Value;
         string value = node.InnerText;
 
         if (name != null)

@@ -83,14 +83,12 @@ public sealed class UI
 				break;
 
 			case EventType.mouseUp:
+				// Releasing hot control gives the following mouse events to the other controls again.
+				GUIUtility.hotControl = 0;
+
 				if (isVisible)
 				{
 					done = true;
-
-					if (callBack != null)
-					{
-						callBack();
-					}
 				}
 
 				break;
@@ -119,6 +117,12 @@ public sealed class UI
 		if (done)
 		{
 			isVisible = false;
+
+			// The callback runs after the selection grid, so it sees the item just chosen.
+			if (callBack != null)
+			{
+				callBack();
+			}
 		}
 
 		return done;

@@ -126,9 +126,9 @@ public abstract class AbstractDialogInformation : AbstractDialog
 		m_RectangleButtonOK = new Rect (Screen.width / 2f - getButtonSize () / 2, (Screen.height - getButtonSize ()) * 3/ 4, getButtonSize (), getButtonSize ());
 		m_RectangleTitle = new Rect (0, Screen.height / 4f - StylesManager.Instance.getStyleTitle().fontSize,
 		                             Screen.width, StylesManager.Instance.getStyleTitle().fontSize);
-		// Message fills the space between title and OK button with 10 px gaps on each side.
+		// Message fills the space between title and OK button with 10 px gaps, 20 px in from each side.
 		m_RectangleMessage = new Rect (20, m_RectangleTitle.max.y + 10,
-		                               Screen.width - 20, m_RectangleButtonOK.min.y - m_RectangleTitle.max.y - 20);
+		                               Screen.width - 40, m_RectangleButtonOK.min.y - m_RectangleTitle.max.y - 20);
 	}
 
 	protected sealed override void drawUI ()

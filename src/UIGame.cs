@@ -62,8 +62,9 @@ public sealed class UIGame : AbstractUI
     {
     }
 
-    private void Update()
+    private new void Update()
     {
+        base.Update();
         // Input is read only while playing, so dialogs and observing never move the player.
         if (!Singleton<StatesManager>.Instance.isPlaying())
         {

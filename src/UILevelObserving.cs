@@ -37,8 +37,9 @@ public sealed class UILevelObserving : AbstractUI
         }
     }
 
-    public void Update()
+    public new void Update()
     {
+        base.Update();
         // Camera input also works in the editor state, not only while observing.
         if (!Singleton<StatesManager>.Instance.isObserving() && !Singleton<StatesManager>.Instance.isEdit())
         {

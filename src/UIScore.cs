@@ -23,9 +23,8 @@ public sealed class UIScore : AbstractUI
 		m_IconSize = Screen.height * UIDefinitions.m_ScorePanelHeight;
 		
 		m_IconRectTime = new Rect ((Screen.width - m_IconSize) / 2, 10, m_IconSize, m_IconSize);
-		// Keys icon sits two icon widths from the right edge, just left of the coins icon placed
-		// 10 px from that edge.
-		m_IconRectKeys = new Rect (Screen.width - 2f*m_IconSize, 10, m_IconSize, m_IconSize);
+		// Keys icon sits just left of the coins icon, which is placed 10 px from the right edge.
+		m_IconRectKeys = new Rect (Screen.width - 2f*m_IconSize - 10, 10, m_IconSize, m_IconSize);
 		m_IconRectCoins = new Rect (Screen.width - m_IconSize - 10, 10, m_IconSize, m_IconSize);
 	}
 

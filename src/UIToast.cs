@@ -58,6 +58,7 @@ public sealed class UIToast : AbstractUI
 
 	protected override void quit ()
 	{
+		reset();
 		StatesManager.Instance.menuGroups();
 	}
 

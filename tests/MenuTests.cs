@@ -80,6 +80,8 @@ public sealed class MenuTests
         game.run("click m_ButtonAchievements");
         Assert.Contains("PlayGameServices.showAchievements", game.log);
         Assert.True(GameRun.isState(GameState.Toast));
+        game.run("key Escape");
+        Assert.True(GameRun.isState(GameState.MenuGroups));
     }
 
     [Fact]
@@ -157,7 +159,7 @@ public sealed class MenuTests
             CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
             GameRun german = new GameRun();
             Assert.Contains("Translations loaded for English language", german.log);
-            File.WriteAllText(Path.Combine(german.m_Folder, "Assets/Resources/translations/German.xml"), "<?xml version=\"1.0\"?><resources><section><string name=\"Pause\">Pausiert</string></section></resources>");
+            File.WriteAllText(Path.Combine(german.m_Folder, "Assets/Resources/translations/German.xml"), "<?xml version=\"1.0\"?><resources><section><!-- Pause --><string name=\"Pause\">Pausiert</string></section></resources>");
             german.restart();
             Assert.Contains("Translations loaded for German language", german.log);
             Assert.Equal("Pausiert", Singleton<TranslationsManager>.Instance.translate("Pause"));

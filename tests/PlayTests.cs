@@ -44,6 +44,7 @@ public sealed class PlayTests
         game.run("key LeftArrow", "frames 30");
         GameRun.near(Vector3.left, game.player.transform.forward);
         GameRun.near(game.position + new Vector3(3, 1.5f, 0), Camera.main.transform.position);
+        GameRun.near(Camera.main.transform.forward, GameObject.Find("Sun").transform.forward);
         game.run("key RightArrow", "frames 30");
         GameRun.near(Vector3.forward, game.player.transform.forward);
 

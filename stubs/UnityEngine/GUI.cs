@@ -177,10 +177,6 @@ namespace UnityEngine
 
         internal static void endPass()
         {
-            if (Input.GetMouseButtonUp(0))
-            {
-                GUIUtility.hotControl = 0;
-            }
             drawn = s_Drawing;
         }
 
