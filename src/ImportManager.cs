@@ -64,14 +64,14 @@ public sealed class ImportManager : Singleton<ImportManager>
 		return location;
 	}
 
-	private bool parseGeometry(JSONNode objects, Location location)
+	private bool parseGeometry(JSONNode blocks, Location location)
 	{
-		if (objects == null)
+		if (blocks == null)
 			return false;
 
-		for (int i = 0; i != objects.Count; i++)
+		for (int i = 0; i != blocks.Count; i++)
 		{
-			if (!parseBlock(objects[i], location))
+			if (!parseBlock(blocks[i], location))
 				return false;
 		}
 		return true;
@@ -110,23 +110,23 @@ public sealed class ImportManager : Singleton<ImportManager>
 		return true;
 	}
 
-	private bool parseObject(JSONNode block, Location location)
+	private bool parseObject(JSONNode obj, Location location)
 	{
-		Vector3? position = parseVector3(block["position"]);
+		Vector3? position = parseVector3(obj["position"]);
 		if (position == null)
 		{
 			Console.error("Can't parse object's position");
 			return false;
 		}
 
-		Vector3? normal = parseVector3(block["normal"]);
+		Vector3? normal = parseVector3(obj["normal"]);
 		if (normal == null)
 		{
 			Console.error("Can't parse object's normal");
 			return false;
 		}
 
-		if (block["type"] == null)
+		if (obj["type"] == null)
 		{
 			Console.error("Can't parse object's type");
 			return false;
@@ -134,7 +134,7 @@ public sealed class ImportManager : Singleton<ImportManager>
 
 		// An unknown name reads as null, which the check below refuses.
 		Tags parsedType;
-		Tags? objectType = Enum.TryParse((string)block["type"], true, out parsedType) ? parsedType : (Tags?)null;
+		Tags? objectType = Enum.TryParse((string)obj["type"], true, out parsedType) ? parsedType : (Tags?)null;
 		if (objectType == null)
 		{
 			Console.error("Can't parse object's tag");

@@ -179,12 +179,12 @@ public sealed class LevelEditor : MonoBehaviour {
     }
     //-------------------
     private void removeCurrentObject() {
-        var currentObjct = Singleton<DataManager>.Instance.getObjectSelected();
-        if (currentObjct == null) {
+        var currentObject = Singleton<DataManager>.Instance.getObjectSelected();
+        if (currentObject == null) {
             return;
         }
         // Clearing the selection after destroying the object lets new objects be placed again.
-        Destroy(currentObjct);
+        Destroy(currentObject);
         Singleton<DataManager>.Instance.setObjectSelected(null);
     }
     //---------------------------------------

@@ -17,7 +17,7 @@ public sealed class Player: MonoBehaviour
    private Vector3 m_TargetPosition;
    private Vector3 m_JumpInitialPosition;
 
-   private bool isLongJump;
+   private bool m_IsLongJump;
 
    private void Start()
    {
@@ -248,7 +248,7 @@ public sealed class Player: MonoBehaviour
 
    private void doJump(bool isLong)
    {
-      isLongJump = isLong;
+      m_IsLongJump = isLong;
       m_JumpInitialPosition = base.transform.position;
 
       m_PlayerState = PlayerState.FreeFalling;
@@ -279,7 +279,7 @@ public sealed class Player: MonoBehaviour
    private Vector3 getJumpDestination()
    {
       // Short jump lands two cells ahead, long jump three.
-      return m_JumpInitialPosition + m_Player.transform.forward * (isLongJump ? 3 : 2);
+      return m_JumpInitialPosition + m_Player.transform.forward * (m_IsLongJump ? 3 : 2);
    }
 
    private bool isMovingAllowed(Vector3 targetPosition)

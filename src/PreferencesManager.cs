@@ -205,9 +205,9 @@ public sealed class PreferencesManager : Singleton<PreferencesManager>
 	/// </summary>
 	public void reset()
     {
-		foreach (LevelGroup x in Definitions.c_Groups)
+		foreach (LevelGroup group in Definitions.c_Groups)
         {
-			lockGroup(x.getName());
+			lockGroup(group.getName());
 		}
 
         unlockGroup(Definitions.c_Groups[0].getName());

@@ -26,12 +26,12 @@ public sealed class StylesManager : Singleton<StylesManager>
 
     #region private functions
 
-    private GUIStyle createStyle(Font font, float fontSize, Color fontColor, ImagePosition alignment)
+    private GUIStyle createStyle(Font font, float fontSize, Color fontColor, ImagePosition imagePosition)
     {
         GUIStyle style = new GUIStyle();
 
         style.alignment = TextAnchor.MiddleCenter;
-        style.imagePosition = alignment;
+        style.imagePosition = imagePosition;
         style.normal.textColor = fontColor;
         style.fontSize = (int)fontSize;
         style.font = font;
@@ -39,10 +39,10 @@ public sealed class StylesManager : Singleton<StylesManager>
         return style;
     }
 
-    private GUIStyle createStyle(float fontSize, ImagePosition alignment)
+    private GUIStyle createStyle(float fontSize, ImagePosition imagePosition)
     {
         return this.createStyle((Font)Resources.Load(UIDefinitions.c_Font),
-                fontSize, Color.white, alignment);
+                fontSize, Color.white, imagePosition);
     }
 
     #endregion

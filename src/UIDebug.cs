@@ -55,12 +55,12 @@ public sealed class UIDebug : AbstractUI
 
 		if (drawButton (m_RectangleUnlock, "Unlock"))
 		{
-			foreach (LevelGroup i in Definitions.c_Groups)
+			foreach (LevelGroup group in Definitions.c_Groups)
 			{
 				// Unlocks IDs 0 to 9 in every group.
-				for (int j = 0; j < 10; j++)
+				for (int level = 0; level < 10; level++)
 				{
-					PreferencesManager.Instance.unlockLevel (i.getName(), j);
+					PreferencesManager.Instance.unlockLevel (group.getName(), level);
 				}
 			}
 		}

@@ -13,7 +13,7 @@ public sealed class UIMenuLevels : AbstractUI
 	public Texture m_TextureStar;
 
 	private Rect m_BackButtonRect;
-	private Rect m_GroupName;
+	private Rect m_RectangleGroupName;
 
 	private void Awake ()
 	{
@@ -27,10 +27,10 @@ public sealed class UIMenuLevels : AbstractUI
 		float gridSize = 0.75f * Screen.height + getButtonSize () * 0.75f;
 		float margin = (Screen.height - gridSize - buttonSize) * 0.5f;
 		
-		m_GroupName = new Rect ((Screen.width - StylesManager.Instance.getStyleTitle ().fontSize) / 2f,
-		                        (0.25f * Screen.height - (getButtonSize () + StylesManager.Instance.getStyleTitle ().fontSize)) / 2,
-		                        StylesManager.Instance.getStyleTitle ().fontSize,
-		                        StylesManager.Instance.getStyleTitle ().fontSize);
+		m_RectangleGroupName = new Rect ((Screen.width - StylesManager.Instance.getStyleTitle ().fontSize) / 2f,
+		                                 (0.25f * Screen.height - (getButtonSize () + StylesManager.Instance.getStyleTitle ().fontSize)) / 2,
+		                                 StylesManager.Instance.getStyleTitle ().fontSize,
+		                                 StylesManager.Instance.getStyleTitle ().fontSize);
 
 		// Back button is 0.75 of a normal button, centred, margin pixels above the bottom edge.
 		m_BackButtonRect = new Rect ((Screen.width - buttonSize) / 2, Screen.height - buttonSize - margin, buttonSize, buttonSize);
@@ -42,7 +42,7 @@ public sealed class UIMenuLevels : AbstractUI
 
 	protected override void drawUI ()
 	{
-		drawText (m_GroupName,
+		drawText (m_RectangleGroupName,
 		          PreferencesManager.Instance.getGroupSelected ().getName ().ToString (),
 		          StylesManager.Instance.getStyleTitle ());
 		
