@@ -33,7 +33,7 @@ public abstract class AbstractUI: Singleton<AbstractUI>
    protected float getButtonSize()
    {
       if (m_SizeButton == null) {
-         m_SizeButton = (float)(Screen.height * UIDefinitions.m_ButtonSize);
+         m_SizeButton = Screen.height * UIDefinitions.m_ButtonSize;
       }
       return (float)m_SizeButton;
    }
@@ -41,7 +41,7 @@ public abstract class AbstractUI: Singleton<AbstractUI>
    protected float getButtonSizeBig()
    {
       if (m_SizeButtonBig == null) {
-         m_SizeButtonBig = (float)(Screen.height * UIDefinitions.m_ButtonSize * 2);
+         m_SizeButtonBig = Screen.height * UIDefinitions.m_ButtonSize * 2;
       }
       return (float)m_SizeButtonBig;
    }
@@ -49,7 +49,7 @@ public abstract class AbstractUI: Singleton<AbstractUI>
    protected float getIconSize()
    {
       if (m_SizeIcon == null) {
-         m_SizeIcon = (float)(Screen.height * UIDefinitions.m_GroupIconSize * 2);
+         m_SizeIcon = Screen.height * UIDefinitions.m_GroupIconSize * 2;
       }
       return (float)m_SizeIcon;
    }
@@ -197,7 +197,7 @@ public abstract class AbstractUI: Singleton<AbstractUI>
       }
       bool? isBlured = isBackgroundBlured();
       if (isBlured != null) {
-         effect.enabled = (bool)isBackgroundBlured();
+         effect.enabled = (bool)isBlured;
       }
    }
 
@@ -215,7 +215,7 @@ public abstract class AbstractUI: Singleton<AbstractUI>
    {
       Vector2 position = touch.position;
       // Touch y starts at the bottom; GUI rectangles start at the top, so y is flipped.
-      return new Vector2(position.x, Screen.height - touch.position.y);
+      return new Vector2(position.x, Screen.height - position.y);
    }
 
    protected virtual void ok()

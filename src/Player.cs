@@ -201,17 +201,17 @@ public sealed class Player: MonoBehaviour
       Vector3 position = portal.transform.position  - 0.25f * portal.transform.up;
 
       m_PlayerState = PlayerState.Teleportation;
-      base.gameObject.transform.position = position;
+      gameObject.transform.position = position;
       m_TargetPosition = position;
 
       // If the portal is already aligned with the player's up (dot within 0.05 of 1), rotation and
       // gravity stay as they are.
-      if (Mathf.Abs(1 - Vector3.Dot(base.gameObject.transform.up, portal.transform.up)) < 0.05f) {
+      if (Mathf.Abs(1 - Vector3.Dot(gameObject.transform.up, portal.transform.up)) < 0.05f) {
          return;
       }
 
-      base.gameObject.transform.rotation = portal.transform.rotation;
-      Physics.gravity = -base.gameObject.transform.up.normalized * 9;
+      gameObject.transform.rotation = portal.transform.rotation;
+      Physics.gravity = -gameObject.transform.up.normalized * 9;
    }
 
    public void rotateLeft()
@@ -249,7 +249,7 @@ public sealed class Player: MonoBehaviour
    private void doJump(bool isLong)
    {
       m_IsLongJump = isLong;
-      m_JumpInitialPosition = base.transform.position;
+      m_JumpInitialPosition = transform.position;
 
       m_PlayerState = PlayerState.FreeFalling;
       m_Player.rigidbody.isKinematic = false;
@@ -426,9 +426,9 @@ public sealed class Player: MonoBehaviour
       m_Player.rigidbody.isKinematic = true;
       // Snaps the ball to 0.75 above the block it landed on, on the grid.
       m_TargetPosition = other.gameObject.transform.position + m_Player.transform.up * 0.75f;
-      base.gameObject.transform.position = m_TargetPosition;
+      gameObject.transform.position = m_TargetPosition;
 
-      PrefabsManager.Instance.instantiate(Tags.FXLanding, other.gameObject.transform.position + m_Player.transform.up * 1 * 0.5f, m_Player.transform.up);
+      PrefabsManager.Instance.instantiate(Tags.FXLanding, other.gameObject.transform.position + m_Player.transform.up * 0.5f, m_Player.transform.up);
       AudioManager.Instance.landedSound();
    }
 

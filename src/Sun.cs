@@ -8,7 +8,7 @@ public class Sun: MonoBehaviour
    private void FixedUpdate()
    {
       if (Camera.main != null) {
-         base.gameObject.transform.rotation = Camera.main.transform.rotation;
+         gameObject.transform.rotation = Camera.main.transform.rotation;
       }
    }
 }

@@ -22,14 +22,14 @@ public sealed class TargetsManager : Singleton<TargetsManager>
 
     #region unity methods
 
-    new public void Awake()
+    public void Awake()
     {
         m_TargetCollectCoins = new TargetCollect(0);
         m_TargetCollectKeys = new TargetCollect(0);
         m_TargetTime = null;
     }
 
-    new public void Update()
+    public void Update()
     {
         // The timer runs only while Playing, so pause, dialogs and observing freeze it; no timer
         // target means no time limit.

@@ -23,12 +23,12 @@ public sealed class UILevelFailed : AbstractUI
         // The two buttons are centred at one third and two thirds of dialog width, vertically
         // centred in the dialog.
         m_ButtonRectReturn = new Rect(
-            getRectangleDialog().x + 0.33333333f * getRectangleDialog().width - getButtonSize() / 2,
+            getRectangleDialog().x + 1f / 3 * getRectangleDialog().width - getButtonSize() / 2,
             getRectangleDialog().y + (getRectangleDialog().height - getButtonSize()) / 2,
             getButtonSize(),
             getButtonSize());
         m_ButtonRectRestart = new Rect(
-            getRectangleDialog().x + 0.6666667f * getRectangleDialog().width - getButtonSize() / 2,
+            getRectangleDialog().x + 2f / 3 * getRectangleDialog().width - getButtonSize() / 2,
             getRectangleDialog().y + (getRectangleDialog().height - getButtonSize()) / 2,
             getButtonSize(),
             getButtonSize());

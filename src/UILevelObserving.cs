@@ -113,7 +113,7 @@ public sealed class UILevelObserving : AbstractUI
         // Zoom follows the change in finger spread times 0.1, e.g. spreading 40 px zooms by 4.
         m_ObserveCamera.Zoom((l_Distance - m_DistancePrevious) * 0.1f);
 
-        m_DistancePrevious = Vector2.Distance(l_TouchA.position, l_TouchB.position);
+        m_DistancePrevious = l_Distance;
     }
 
     protected override GameState getState()
