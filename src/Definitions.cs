@@ -61,11 +61,9 @@ public static class Definitions
     #region play services
 
     /// <summary>
-    /// One PlayerPrefs key under two names: PlayServicesManager sets it as the approval and reads it
-    /// as the tag.
+    /// The PlayerPrefs key that PlayServicesManager sets once a sign-in has been tried.
     /// </summary>
     public const string c_AuthentificationApproved = "authentificationApproved";
-    public const string c_AuthenticationTag = c_AuthentificationApproved;
 
     #endregion
 

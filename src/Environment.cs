@@ -1,8 +1,8 @@
 //-------------------
+/// <summary>
+/// Visual environments that levels can use in the game.
+/// </summary>
 public enum Environment {
-    /// <summary>
-    /// Visual environments that levels can use in the game.
-    /// </summary>
     Iceland,
     Universe,
     Heaven,

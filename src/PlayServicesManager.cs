@@ -36,7 +36,7 @@ public class PlayServicesManager : Singleton<PlayServicesManager>
 
     private bool isAuthentificationApproved()
     {
-        return PlayerPrefs.HasKey(Definitions.c_AuthenticationTag);
+        return PlayerPrefs.HasKey(Definitions.c_AuthentificationApproved);
     }
 
 

@@ -1,8 +1,8 @@
 //---------------------------------------
+/// <summary>
+/// ToString of each value is passed to LoadLevel, so names must match scenes.
+/// </summary>
 public enum SceneName {
-    /// <summary>
-    /// ToString of each value is passed to LoadLevel, so names must match scenes.
-    /// </summary>
     Menu,
     Editor,
     Game
